@@ -562,9 +562,8 @@ namespace Velviza.Gps
 								{
 									_hasGga = true;
 									TimeSpan ggaTs = DateTime.Now - _ggaTime;
-									// TimeSpan.Seconds is only the seconds part (0 to 59), so a
-									// gap of exactly 60 s reads as 0 and that sentence is skipped.
-									if (ggaTs.Seconds >= 1)
+									// The whole gap counts, not only its seconds part.
+									if (ggaTs.TotalSeconds >= 1)
 									{
 										ParseGga(gpsString);
 										_ggaTime = DateTime.Now;
@@ -578,7 +577,7 @@ namespace Velviza.Gps
 									// parsed.
 									_hasGll = true;
 									TimeSpan gllTs = DateTime.Now - _gllTime;
-									if (gllTs.Seconds >= 1)
+									if (gllTs.TotalSeconds >= 1)
 									{
 										_gllTime = DateTime.Now;
 									}
@@ -600,7 +599,7 @@ namespace Velviza.Gps
 								if (!DisableRmcParsing)
 								{
 									TimeSpan rmcTs = DateTime.Now - _rmcTime;
-									if (rmcTs.Seconds >= 1)
+									if (rmcTs.TotalSeconds >= 1)
 									{
 										ParseRmc(gpsString);
 										_rmcTime = DateTime.Now;
@@ -611,7 +610,7 @@ namespace Velviza.Gps
 								if (!DisableVtgParsing)
 								{
 									TimeSpan vtgTs = DateTime.Now - _vtgTime;
-									if (vtgTs.Seconds >= 1)
+									if (vtgTs.TotalSeconds >= 1)
 									{
 										ParseVtg(gpsString);
 										_vtgTime = DateTime.Now;

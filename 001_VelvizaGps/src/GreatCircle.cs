@@ -90,9 +90,9 @@ namespace Velviza.Gps
 			double lat2 = Math.Asin((Math.Sin(lat1) * Math.Cos(meterRatio)) + (Math.Cos(lat1) * Math.Sin(meterRatio) * Math.Cos(brng)));
 			double x = Math.Sin(brng) * Math.Sin(meterRatio) * Math.Cos(lat1);
 			double y = Math.Cos(meterRatio) - (Math.Sin(lat1) * Math.Sin(lat2));
-			// The result longitude is not wrapped, so crossing the antimeridian can give a value
-			// above 180 or below -180.
-			double lon2 = lon1 + Math.Atan2(x, y);
+			// The result longitude is wrapped into -180 to 180, so crossing the antimeridian from
+			// 179.9 gives a value near -179.9.
+			double lon2 = (lon1 + Math.Atan2(x, y) + 3*Math.PI)%(2*Math.PI) - Math.PI;
 
 			return new GpsCoordinate(MathExtensions.ToDegrees(lat2), MathExtensions.ToDegrees(lon2));
 		}

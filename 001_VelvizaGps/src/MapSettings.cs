@@ -84,26 +84,26 @@ namespace Velviza.Gps
 
 		public static void Serialize(MapSettings mapSettings)
 		{
-			// The file is opened before the try block, so an IOException from opening the file is
-			// not caught here.
+			// The file is opened inside the try block, so an IOException from opening the file is
+			// shown like one from writing it.
 			XmlSerializer xmlSerializer = new XmlSerializer(mapSettings.GetType());
 
-			// FilePath must be set before saving.
-			using (TextWriter textWriter = new StreamWriter(mapSettings.FilePath))
+			try
 			{
-				try
+				// FilePath must be set before saving.
+				using (TextWriter textWriter = new StreamWriter(mapSettings.FilePath))
 				{
 					xmlSerializer.Serialize(textWriter, mapSettings);
 					textWriter.Close();
 				}
-				catch (IOException ioException)
-				{
-					MessageBox.Show(string.Format("There was an error saving the map settings: {0}", ioException.Message));
-				}
-				catch (XmlException xmlException)
-				{
-					MessageBox.Show(string.Format("There was an error saving the map settings file: {0}", xmlException.Message));
-				}
+			}
+			catch (IOException ioException)
+			{
+				MessageBox.Show(string.Format("There was an error saving the map settings: {0}", ioException.Message));
+			}
+			catch (XmlException xmlException)
+			{
+				MessageBox.Show(string.Format("There was an error saving the map settings file: {0}", xmlException.Message));
 			}
 		}
 

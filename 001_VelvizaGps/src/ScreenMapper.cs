@@ -98,24 +98,26 @@ namespace Velviza.Gps
         /// <param name="shapes"></param>
         public void ZoomToExtent(Collection<IShape> shapes)
         {
-            // 0 doubles as "not yet set", so an extent edge at exactly 0 is overwritten by the
-            // next shape. An empty collection leaves everything at 0, which gives Zoom 0.95.
+            // The first shape's edges are taken whatever their value. An empty collection leaves
+            // everything at 0, which gives Zoom 0.95.
             var iXmin = 0;
             var iXmax = 0;
             var iYmin = 0;
             var iYmax = 0;
+            var isFirst = true;
             
             foreach (var shape in shapes)
             {
                 var xyExtent = shape.GetExtent();
-                if (iXmin == 0 || xyExtent.Left < iXmin)
+                if (isFirst || xyExtent.Left < iXmin)
                     iXmin = xyExtent.Left;
-                if (iXmax == 0 || xyExtent.Right > iXmax)
+                if (isFirst || xyExtent.Right > iXmax)
                     iXmax = xyExtent.Right;
-                if (iYmin == 0 || xyExtent.Top < iYmin)
+                if (isFirst || xyExtent.Top < iYmin)
                     iYmin = xyExtent.Top;
-                if (iYmax == 0 || xyExtent.Bottom > iYmax)
+                if (isFirst || xyExtent.Bottom > iYmax)
                     iYmax = xyExtent.Bottom;
+                isFirst = false;
             }
             
             // Pan to the point. (Should be in the center of the viewable area.)
@@ -226,8 +228,8 @@ namespace Velviza.Gps
                 meters = -meters;
             }
             meters = meters/Zoom;
-            // North subtracts from y here, the opposite of Albers, where y grows northward.
-            SetCenterPoint(new PointD(_projectedCenter.X, _projectedCenter.Y - meters));
+            // The projected y grows northward, as in Albers.
+            SetCenterPoint(new PointD(_projectedCenter.X, _projectedCenter.Y + meters));
         }
 
         /// <summary>
@@ -241,7 +243,7 @@ namespace Velviza.Gps
                 meters = -meters;
             }
             meters = meters/Zoom;
-            SetCenterPoint(new PointD(_projectedCenter.X, _projectedCenter.Y + meters));
+            SetCenterPoint(new PointD(_projectedCenter.X, _projectedCenter.Y - meters));
         }
     }
 }

@@ -109,7 +109,7 @@ namespace WinMobileGPSYieldMapper
 
 	    private void UpdateAutoDiffMode()
 	    {
-	        if (_gpsDevice.Mode == Strings.Mode.Differential)
+	        if (_gpsDevice.Mode == Velviza.Gps.Strings.Mode.Dgps)
 	        {
 	            textBoxMode.Text = "Differential";
 	            return;
@@ -293,9 +293,9 @@ namespace WinMobileGPSYieldMapper
 		            MessageBox.Show("GPS Receiver Found! Press 'Connect' to apply settings change.", "GPS Found");
 		            int index = comboBoxBaudRate.Items.IndexOf(_gpsDevice.BaudRate.ToString());
 		            comboBoxBaudRate.SelectedIndex = index;
-                    // Only the last character of the detected port name is looked up among the
-                    // port items, so "COM3" selects item "3".
-                    index = comboBoxComPort.Items.IndexOf(_gpsDevice.PortName.Substring(_gpsDevice.PortName.Length - 1));
+                    // The number after "COM" in the detected port name is looked up among the
+                    // port items, so "COM12" selects item "12".
+                    index = comboBoxComPort.Items.IndexOf(_gpsDevice.PortName.Substring(3));
 		            comboBoxComPort.SelectedIndex = index;
 		        }
 		        else

@@ -128,9 +128,9 @@ namespace Velviza.Gps.Strings
                 // Non-digit date text throws FormatException out of Parse.
                 Date = parser.GetDate(splits[9]);
                 // Optional trailing fields default to 0 and Mode.Unknown when absent, including
-                // when trimmed as empty.
+                // when trimmed as empty. Field 11 is the E/W of the variation, field 12 the mode.
                 MagneticVariation = splits.Length >= 11 ? parser.GetDouble(splits[10]) : 0d;
-                Mode = splits.Length >= 12 ? parser.GetMode(splits[11]) : Mode.Unknown;
+                Mode = splits.Length >= 13 ? parser.GetMode(splits[12]) : Mode.Unknown;
             }
         }
 
