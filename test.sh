@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds everything, the stand-ins included, and runs all tests under Xvfb and Mono.
-set -eu
+set -eu -o pipefail
 cd "$(dirname "$0")"
 mkdir -p build/test-run
 cc -shared -fPIC -o build/libmodemlines.so stubs/gps-receiver/modemlines.c -ldl
@@ -13,4 +13,7 @@ cd build/test-run
 xvfb-run -a env MONO_IOMAP=all MONO_REGISTRY_PATH="$PWD/registry" LD_LIBRARY_PATH="$PWD/.." \
 	LD_PRELOAD="$PWD/../libmodemlines.so" \
 	mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-	../../tests/VelvizaGps.Tests/bin/Debug/net48/VelvizaGps.Tests.dll -noshadow "$@"
+	../../tests/VelvizaGps.Tests/bin/Debug/net48/VelvizaGps.Tests.dll -noshadow "$@" | tee output.txt
+# The runner's totals as one line: N passed, N failed
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' output.txt |
+	awk '{ printf "tests: %d passed, %d failed, %d skipped\n", $1 - $2 - $3 - $4, $2 + $3, $4 }'

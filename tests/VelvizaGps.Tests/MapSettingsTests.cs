@@ -53,5 +53,17 @@ namespace VelvizaGps.Tests
 			File.Delete(path);
 			File.Delete(copy);
 		}
+
+		[Fact]
+		public void SaveAndLoadErrorsAreShownInAMessage()
+		{
+			var captions = RunningForm.Watch();
+			var path = Path.Combine(Path.GetTempPath(), "missing", "settings.xml");
+
+			MapSettings.Serialize(new MapSettings { FilePath = path });
+			Assert.Null(MapSettings.Deserialize(path));
+
+			Assert.Equal(2, captions.Count);
+		}
 	}
 }

@@ -22,12 +22,11 @@ namespace VelvizaGps.Tests
 
 		private static readonly Control WindowThread = StartWindowThread();
 		private static readonly HashSet<Form> Dialogs = new HashSet<Form>();
-		private static List<string> _captions;
-		public readonly List<string> Captions = new List<string>();
+		private static List<string> _captions = new List<string>();
+		public readonly List<string> Captions = Watch();
 
 		public RunningForm()
 		{
-			_captions = Captions;
 			WindowThread.Invoke(new MethodInvoker(() =>
 			{
 				Form = new MainForm();
@@ -36,6 +35,16 @@ namespace VelvizaGps.Tests
 		}
 
 		public MainForm Form { get; private set; }
+
+		/// <summary>
+		/// Gives the list that the captions of the message boxes shown from now on go to.
+		/// </summary>
+		public static List<string> Watch()
+		{
+			// The window thread that closes them starts with the first use.
+			WindowThread.GetType();
+			return _captions = new List<string>();
+		}
 
 		public bool IsClosed { get { return Form.IsDisposed; } }
 
