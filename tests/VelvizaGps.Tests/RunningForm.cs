@@ -49,17 +49,13 @@ namespace VelvizaGps.Tests
 		public bool IsClosed { get { return Form.IsDisposed; } }
 
 		/// <summary>
-		/// Writes the install directory where the installer puts it, with a GPSSettings.dat when
-		/// settings are given.
+		/// Writes the install directory where the installer puts it, with its GPSSettings.dat.
 		/// </summary>
 		public static string Install(string settings)
 		{
 			var installDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 			Directory.CreateDirectory(installDir);
-			if (settings != null)
-			{
-				File.WriteAllText(Path.Combine(installDir, "GPSSettings.dat"), settings);
-			}
+			File.WriteAllText(Path.Combine(installDir, "GPSSettings.dat"), settings);
 			using (var key = Registry.LocalMachine.CreateSubKey(InstallKey))
 			{
 				key.SetValue("InstallDir", installDir);
