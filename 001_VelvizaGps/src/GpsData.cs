@@ -838,7 +838,7 @@ namespace Velviza.Gps
 						_satelliteData.Satellites[index].Azimuth = temp.Azimuth;
 						_satelliteData.Satellites[index].SignalToNoiseRatio = temp.SignalToNoiseRatio;
 					}
-					catch (IndexOutOfRangeException)
+					catch (ArgumentOutOfRangeException)
 					{
 						// Do nothing
 					}

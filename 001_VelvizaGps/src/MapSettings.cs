@@ -130,7 +130,7 @@ namespace Velviza.Gps
 			{
 				MessageBox.Show(string.Format("There was an error retrieving the map settings: {0}", ioException.Message));
 			}
-			catch (XmlException xmlException)
+			catch (InvalidOperationException xmlException)
 			{
 				MessageBox.Show(string.Format("There was an error retrieving the map settings file: {0}", xmlException.Message));
 			}

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.IO;
 using System.Linq;
 using Microsoft.Win32;
 using Velviza.Gps;
@@ -57,6 +58,35 @@ namespace VelvizaGps.Tests
 			Assert.Equal(8, satellites.NumberOfSatellitesInUse);
 			Assert.Equal(72, satellites.Satellites[4].Elevation);
 			Assert.True(satellites.Satellites[33].IsInUse && satellites.Satellites[33].IsWAAS);
+		}
+
+		[Fact]
+		public void SatellitesWithoutASlotAreLeftOutOfTheirGroup()
+		{
+			var log = Path.GetTempFileName();
+			File.WriteAllLines(log, new[]
+			{
+				"$GPGSV,2,1,07,02,45,060,44,06,20,300,36,12,56,310,44,19,15,100,35*73",
+				"$GPGSV,2,2,07,46,30,150,40,25,30,250,38,29,80,170,47*41"
+			});
+			int[] visible = null;
+			_gps.SatelliteOutput += (sender, e) => visible = e.SatelliteData.Satellites
+				.Where(s => s != null && s.IsVisible).Select(s => s.Id).ToArray();
+			using (new Receiver(Port, log))
+			{
+				_gps.StartCollecting();
+				try
+				{
+					Assert.True(Receiver.WaitFor(() => visible != null, 5));
+				}
+				finally
+				{
+					_gps.StopCollecting();
+				}
+			}
+			File.Delete(log);
+
+			Assert.Equal(new[] { 2, 6, 12, 19, 25, 29 }, visible);
 		}
 
 		[Fact]

@@ -59,11 +59,15 @@ namespace VelvizaGps.Tests
 		{
 			var captions = RunningForm.Watch();
 			var path = Path.Combine(Path.GetTempPath(), "missing", "settings.xml");
+			var malformed = Path.GetTempFileName();
+			File.WriteAllText(malformed, "<MapSettings><PointColor>Red</MapSettings>");
 
 			MapSettings.Serialize(new MapSettings { FilePath = path });
 			Assert.Null(MapSettings.Deserialize(path));
+			Assert.Null(MapSettings.Deserialize(malformed));
 
-			Assert.Equal(2, captions.Count);
+			Assert.Equal(3, captions.Count);
+			File.Delete(malformed);
 		}
 	}
 }

@@ -11,7 +11,8 @@ namespace VelvizaGps.Tests
 {
 	/// <summary>
 	/// Runs the stand-in GPS receiver at a port name in the working directory, where Mono's
-	/// SerialPort opens it; Dispose stops it, which drops the line.
+	/// SerialPort opens it, sending the stand-in's field log or the log given; Dispose stops it,
+	/// which drops the line.
 	/// </summary>
 	internal sealed class Receiver : IDisposable
 	{
@@ -19,11 +20,11 @@ namespace VelvizaGps.Tests
 
 		private readonly Process _process;
 
-		public Receiver(string port)
+		public Receiver(string port, string log = null)
 		{
 			var stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "gps-receiver");
 			_process = Process.Start(new ProcessStartInfo("python3",
-				string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(stubs, "receiver.py"), port, Path.Combine(stubs, "field.nmea")))
+				string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(stubs, "receiver.py"), port, log ?? Path.Combine(stubs, "field.nmea")))
 				{ UseShellExecute = false });
 			Assert.True(WaitFor(() => File.Exists(port), 5), "the receiver did not start");
 		}
