@@ -18,14 +18,15 @@ namespace Velviza.Gps
 		/// </summary>
 		private readonly SerialPortReader _reader;
 		/// <summary>
-		/// Filled by the reader's event and drained by the parsing thread.
+		/// Filled by the reader's event and drained by the parsing thread, each under its lock.
 		/// </summary>
 		private readonly Queue<string> _gpsStrings;
 		private Thread _stringParseThread;
 		private readonly SatelliteData _satelliteData;
 		/// <summary>
 		/// Collects coordinates only while GetAveragePosition has _doAverage set, and is cleared
-		/// after each average is taken.
+		/// after each average is taken; the parsing thread adds to it, and GetAveragePosition ends
+		/// adding, under its lock.
 		/// </summary>
 		private readonly List<GpsCoordinate> _averageList;
 
@@ -398,7 +399,10 @@ namespace Velviza.Gps
 
 			// The queue is cleared after the thread has stopped and before disconnecting, so no
 			// stale strings reach the next session.
-			_gpsStrings.Clear();
+			lock (_gpsStrings)
+			{
+				_gpsStrings.Clear();
+			}
 			_reader.Disconnect();
 			ResetData();
 			_hasGga = false;
@@ -445,13 +449,22 @@ namespace Velviza.Gps
 			}
 			
 			// Blocks the caller, checking every 400 ms, until the parsing thread has added
-			// numberOfPoints coordinates; with zero or fewer it returns at once.
+			// numberOfPoints coordinates; with zero or fewer it returns at once. A fix lost or
+			// parsing stopped on the way ends the wait with the same exception.
 			_doAverage = true;
-			while (_averageList.Count < numberOfPoints)
+			while (_averageList.Count < numberOfPoints && !_stopParsing && FixAvailable)
 			{
 				Thread.Sleep(400);
 			}
-			_doAverage = false;
+			lock (_averageList)
+			{
+				_doAverage = false;
+			}
+			if (_averageList.Count < numberOfPoints)
+			{
+				_averageList.Clear();
+				throw new GpsReaderException("There is no available fix for coordinate averaging.");
+			}
 
 			double lat = 0;
 			double lon = 0;
@@ -482,7 +495,10 @@ namespace Velviza.Gps
 			// While parsing is disabled, incoming strings are dropped rather than queued.
 			if (!DisableNmeaParsing)
 			{
-				_gpsStrings.Enqueue(e.GpsString);
+				lock (_gpsStrings)
+				{
+					_gpsStrings.Enqueue(e.GpsString);
+				}
 			}
 		}
 
@@ -546,7 +562,11 @@ namespace Velviza.Gps
 				// so one bad string cannot end the parsing thread.
 				try
 				{
-					string gpsString = _gpsStrings.Dequeue();
+					string gpsString;
+					lock (_gpsStrings)
+					{
+						gpsString = _gpsStrings.Dequeue();
+					}
 					if (!DisableRawOutput)
 					{
 						TriggerOutputRaw(gpsString);
@@ -573,12 +593,11 @@ namespace Velviza.Gps
 							case GpsString.Gll:
 								if (!DisableGllParsing)
 								{
-									// GLL is only noted and timed here; its content is never
-									// parsed.
 									_hasGll = true;
 									TimeSpan gllTs = DateTime.Now - _gllTime;
 									if (gllTs.TotalSeconds >= 1)
 									{
+										ParseGll(gpsString);
 										_gllTime = DateTime.Now;
 									}
 								}
@@ -642,20 +661,21 @@ namespace Velviza.Gps
 			StringGga stringGga = new StringGga();
 			stringGga.Parse(gpsString);
 			PositionFixIndicator = stringGga.PositionFixIndicator;
-			UpdateCoordinate(stringGga.Latitude, stringGga.NorthSouthIndicator, stringGga.Longitude, stringGga.EastWestIndicator, stringGga.UtcTime);
+			UpdateCoordinate(stringGga.Latitude, stringGga.NorthSouthIndicator, stringGga.Longitude, stringGga.EastWestIndicator, stringGga.UtcTime,
+				PositionFixIndicator != PositionFixIndicator.FixUnavailable && PositionFixIndicator != PositionFixIndicator.Unknown);
 			TriggerOutputGgaString(stringGga);
 			MslAltitude = stringGga.MslAltitude;
 			Hdop = stringGga.Hdop;
 		}
 
 		/// <summary>
-		/// With no fix, CurrentPosition and the coordinate sent to listeners and the averaging list
-		/// are null.
+		/// With no fix, as the sentence itself reports it, CurrentPosition and the coordinate sent
+		/// to listeners are null, and nothing is added to the averaging list.
 		/// </summary>
-		private void UpdateCoordinate(string latitude, Direction northSouth, string longitude, Direction eastWest, DateTime time)
+		private void UpdateCoordinate(string latitude, Direction northSouth, string longitude, Direction eastWest, DateTime time, bool hasFix)
 		{
 			GpsCoordinate tempCoordinate = null;
-			if (PositionFixIndicator != PositionFixIndicator.FixUnavailable && PositionFixIndicator != PositionFixIndicator.Unknown)
+			if (hasFix)
 			{
 				tempCoordinate = new GpsCoordinate(latitude, longitude, northSouth, eastWest, time);
 
@@ -678,9 +698,12 @@ namespace Velviza.Gps
 				CurrentPosition = tempCoordinate;
 			}
 
-			if (_doAverage)
+			lock (_averageList)
 			{
-				_averageList.Add(tempCoordinate);
+				if (_doAverage && tempCoordinate != null)
+				{
+					_averageList.Add(tempCoordinate);
+				}
 			}
 
 			TriggerOutputCoordinate(tempCoordinate);
@@ -699,6 +722,27 @@ namespace Velviza.Gps
 			if (StringGgaOutput != null)
 			{
 				StringGgaOutput(this, new StringGgaEventArgs(data));
+			}
+		}
+
+		#endregion
+
+		#region GLL - Geographic Position - Latitude/Longitude
+
+		private void ParseGll(string gpsString)
+		{
+			StringGll stringGll = new StringGll();
+			stringGll.Parse(gpsString);
+			UpdateCoordinate(stringGll.Latitude, stringGll.NorthSouthIndicator, stringGll.Longitude, stringGll.EastWestIndicator, stringGll.UtcTime,
+				stringGll.Status == Status.Valid);
+			TriggerOutputGllString(stringGll);
+		}
+
+		private void TriggerOutputGllString(StringGll data)
+		{
+			if (StringGllOutput != null)
+			{
+				StringGllOutput(this, new StringGllEventArgs(data));
 			}
 		}
 
@@ -747,12 +791,21 @@ namespace Velviza.Gps
 					if (temp.Id == 39 || temp.Id == 126)
 						index = 37;
 
-					_satelliteData.Satellites[index].IsInUse = true;
-					_satelliteData.Satellites[index].Channel = temp.Channel;
+					// IDs outside the satellite array are skipped, as in GSV, instead of stopping the
+					// rest of the sentence.
+					try
+					{
+						_satelliteData.Satellites[index].IsInUse = true;
+						_satelliteData.Satellites[index].Channel = temp.Channel;
 
-					// The channel number from the sentence must be a valid index into
-					// ChannelIndexes.
-					_satelliteData.ChannelIndexes[temp.Channel] = index;
+						// The channel number from the sentence must be a valid index into
+						// ChannelIndexes.
+						_satelliteData.ChannelIndexes[temp.Channel] = index;
+					}
+					catch (ArgumentOutOfRangeException)
+					{
+						// Do nothing
+					}
 				}
 			}
 
@@ -887,7 +940,8 @@ namespace Velviza.Gps
 			// RMC supplies the position only until a GGA or GLL sentence has been seen.
 			if (!_hasGll && !_hasGga)
 			{
-				UpdateCoordinate(stringRmc.Latitude, stringRmc.NorthSouthIndicator, stringRmc.Longitude, stringRmc.EastWestIndicator, stringRmc.UtcTime);
+				UpdateCoordinate(stringRmc.Latitude, stringRmc.NorthSouthIndicator, stringRmc.Longitude, stringRmc.EastWestIndicator, stringRmc.UtcTime,
+					stringRmc.Status == Status.Valid);
 			}
 			TriggerOutputRmcString(stringRmc);
 		}

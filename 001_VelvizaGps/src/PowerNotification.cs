@@ -124,7 +124,6 @@ namespace Velviza.Gps
                                 continue;
 
                             case 0x10000:
-                                MessageBox.Show("On");
                                 if (OnResume != null)
                                 {
                                     OnResume(this, new PowerNotificationEventArgs(0x10000));

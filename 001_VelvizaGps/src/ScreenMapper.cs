@@ -124,8 +124,8 @@ namespace Velviza.Gps
             var xDiff = iXmax - iXmin;
             var yDiff = iYmax - iYmin;
             
-            // Zoom.
-            if (xDiff > 0 && xDiff >= yDiff)
+            // Zoom by the side that limits the fit, so the whole extent stays in view.
+            if (xDiff > 0 && (yDiff == 0 || _viewableWidth/(double) xDiff <= _viewableHeight/(double) yDiff))
             {
                 Zoom = _viewableWidth/(double) xDiff;
             }

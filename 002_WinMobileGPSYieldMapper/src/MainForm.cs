@@ -253,6 +253,9 @@ namespace WinMobileGPSYieldMapper
 					comboBoxComPort.SelectedIndex = index;
 					index = comboBoxBaudRate.Items.IndexOf(settings[2]);
 					comboBoxBaudRate.SelectedIndex = index;
+					// A line missing or not among the items selects nothing, so the defaults apply.
+					if (comboBoxComPort.SelectedIndex < 0 || comboBoxBaudRate.SelectedIndex < 0)
+						LoadDefaults();
 				}
 				catch(Exception)
 				{

@@ -101,6 +101,9 @@ namespace VelvizaGps.Tests
 			Assert.Equal(7, shape.ProjectedCenter.X);
 			Assert.Equal(10, shape.ProjectedCenter.Y);
 
+			mapper.ZoomToExtent(new Collection<IShape> { new TestShape(new Rectangle(0, 0, 20, 19)) });
+			Assert.Equal(100 / 19d * 0.95, mapper.Zoom, 6);
+
 			mapper.ZoomToExtent(new Collection<IShape>());
 			mapper.SetScreenCoordinates(shape, null, null);
 			Assert.Equal(0.95, mapper.Zoom, 6);

@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Microsoft.Win32;
 using Velviza.Gps;
 using Velviza.Gps.Strings;
@@ -63,15 +64,17 @@ namespace VelvizaGps.Tests
 		[Fact]
 		public void SatellitesWithoutASlotAreLeftOutOfTheirGroup()
 		{
-			var log = Path.GetTempFileName();
-			File.WriteAllLines(log, new[]
-			{
+			var log = WriteLog(
+				"$GPGSA,A,3,02,46,12,,,,,,,,,,2.4,1.1,1.7*31",
 				"$GPGSV,2,1,07,02,45,060,44,06,20,300,36,12,56,310,44,19,15,100,35*73",
-				"$GPGSV,2,2,07,46,30,150,40,25,30,250,38,29,80,170,47*41"
-			});
+				"$GPGSV,2,2,07,46,30,150,40,25,30,250,38,29,80,170,47*41");
 			int[] visible = null;
-			_gps.SatelliteOutput += (sender, e) => visible = e.SatelliteData.Satellites
-				.Where(s => s != null && s.IsVisible).Select(s => s.Id).ToArray();
+			int[] inUse = null;
+			_gps.SatelliteOutput += (sender, e) =>
+			{
+				inUse = e.SatelliteData.Satellites.Where(s => s != null && s.IsInUse).Select(s => s.Id).ToArray();
+				visible = e.SatelliteData.Satellites.Where(s => s != null && s.IsVisible).Select(s => s.Id).ToArray();
+			};
 			using (new Receiver(Port, log))
 			{
 				_gps.StartCollecting();
@@ -87,6 +90,35 @@ namespace VelvizaGps.Tests
 			File.Delete(log);
 
 			Assert.Equal(new[] { 2, 6, 12, 19, 25, 29 }, visible);
+			Assert.Equal(new[] { 2, 12 }, inUse);
+			Assert.Equal(2.4, _gps.Pdop);
+		}
+
+		[Fact]
+		public void GllAndRmcGivePositionsWithoutGga()
+		{
+			var log = WriteLog(
+				"$GPGLL,4916.45,N,12311.12,W,120000.000,A,A*40",
+				"$GPRMC,120000.000,A,4916.45,N,12311.12,W,000.5,054.7,131226,020.3,E,A*1B");
+			StringGll gll = null;
+			GpsCoordinate position = null;
+			_gps.StringGllOutput += (sender, e) => gll = e.Data;
+			_gps.CoordinateOutput += (sender, e) => position = e.GpsCoordinate ?? position;
+			using (new Receiver(Port, log))
+			{
+				_gps.StartCollecting();
+				try
+				{
+					Assert.True(Receiver.WaitFor(() => gll != null && position != null, 5));
+					Assert.Equal(49.274167, position.LatitudeDecimal, 6);
+					Assert.Equal(-123.185333, position.LongitudeDecimal, 6);
+				}
+				finally
+				{
+					_gps.StopCollecting();
+				}
+			}
+			File.Delete(log);
 		}
 
 		[Fact]
@@ -148,6 +180,43 @@ namespace VelvizaGps.Tests
 			}
 
 			Assert.Throws<GpsReaderException>(() => _gps.GetAveragePosition(3));
+		}
+
+		[Fact]
+		public void AveragingLeavesOutSentencesWithoutAFixAndEndsWhenTheLineDrops()
+		{
+			var log = WriteLog(
+				"$GPGGA,120000.000,3830.0000,N,09745.0000,W,1,08,1.1,420.5,M,-26.0,M,,0000*68",
+				"$GPGSA,A,3,04,05,09,12,17,24,25,48,,,,,2.0,1.1,1.7*36",
+				"$GPGGA,120001.000,,,,,0,00,,,M,,M,,*7A",
+				"$GPGSA,A,3,04,05,09,12,17,24,25,48,,,,,2.0,1.1,1.7*36");
+			using (var receiver = new Receiver(Port, log))
+			{
+				_gps.StartCollecting();
+				try
+				{
+					Assert.True(Receiver.WaitFor(() => _gps.FixAvailable, 5));
+					var average = _gps.GetAveragePosition(2);
+					Assert.Equal(-97.75, average.LongitudeDecimal, 6);
+
+					var averaging = Task.Run(() => _gps.GetAveragePosition(100));
+					receiver.Dispose();
+					Assert.True(Receiver.WaitFor(() => averaging.IsCompleted, 5));
+					Assert.IsType<GpsReaderException>(averaging.Exception.InnerException);
+				}
+				finally
+				{
+					_gps.StopCollecting();
+				}
+			}
+			File.Delete(log);
+		}
+
+		private static string WriteLog(params string[] sentences)
+		{
+			var log = Path.GetTempFileName();
+			File.WriteAllLines(log, sentences);
+			return log;
 		}
 	}
 }

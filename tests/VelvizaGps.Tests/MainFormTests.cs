@@ -46,7 +46,7 @@ namespace VelvizaGps.Tests
 		}
 
 		[Fact]
-		public void StartWithoutInstallPathOrReceiverShowsBothErrorsAndDefaults()
+		public void StartWithoutUsableSettingsOrReceiverShowsErrorsAndDefaults()
 		{
 			using (var key = Registry.LocalMachine.CreateSubKey(@"Software"))
 			{
@@ -58,6 +58,13 @@ namespace VelvizaGps.Tests
 				Assert.Equal("1", window.Text("comboBoxComPort"));
 				Assert.Equal("115200", window.Text("comboBoxBaudRate"));
 				Assert.False(_gps.IsConnected);
+			}
+
+			Install("Y\r\n7\r\n4801\r\n");
+			using (var window = new RunningForm())
+			{
+				Assert.Equal(new[] { "GPS Error" }, window.Captions);
+				Assert.Equal("115200", window.Text("comboBoxBaudRate"));
 			}
 		}
 

@@ -9,25 +9,37 @@ namespace VelvizaGps.Tests
 {
 	public class PowerNotificationTests
 	{
+		private const int On = 0x10000;
 		private const int Suspend = 0x200000;
 
 		[DllImport("coredll.dll")]
 		private static extern bool WriteMsgQueue(IntPtr messageQueue, byte[] buffer, uint dataSize, int timeout, uint flags);
 
 		[Fact]
-		public void SuspendBroadcastRaisesOnSuspend()
+		public void SuspendAndResumeBroadcastsRaiseTheirEvents()
 		{
-			var raised = new ManualResetEvent(false);
-			var code = 0;
+			var suspended = new ManualResetEvent(false);
+			var resumed = new ManualResetEvent(false);
+			var codes = new int[2];
+			var captions = RunningForm.Watch();
 			var power = new PowerNotification();
-			power.OnSuspend += (sender, e) => { code = e.Code; raised.Set(); };
+			power.OnSuspend += (sender, e) => { codes[0] = e.Code; suspended.Set(); };
+			power.OnResume += (sender, e) => { codes[1] = e.Code; resumed.Set(); };
 			power.Start();
+			try
+			{
+				PostPowerBroadcast(Suspend);
+				PostPowerBroadcast(On);
 
-			PostPowerBroadcast(Suspend);
-
-			Assert.True(raised.WaitOne(3000));
-			Assert.Equal(Suspend, code);
-			power.Stop();
+				Assert.True(suspended.WaitOne(3000));
+				Assert.True(resumed.WaitOne(3000));
+				Assert.Equal(new[] { Suspend, On }, codes);
+				Assert.Empty(captions);
+			}
+			finally
+			{
+				power.Stop();
+			}
 		}
 
 		[Fact]

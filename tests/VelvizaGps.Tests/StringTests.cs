@@ -49,6 +49,9 @@ namespace VelvizaGps.Tests
 			Assert.Equal(new[] { 4, 5, 9, 12, 24 }, gsa.SatellitesInUse.Select(s => s.Id));
 			Assert.Equal(new[] { 1, 2, 4, 5, 8 }, gsa.SatellitesInUse.Select(s => s.Channel));
 			Assert.Equal(2.1, gsa.Vdop);
+
+			gsa.Parse("$GPGSA,A,3,07,,,,,,,,,,,,2.5,1.3,2.1*33");
+			Assert.Equal(new[] { 7 }, gsa.SatellitesInUse.Select(s => s.Id));
 		}
 
 		[Fact]
@@ -63,6 +66,9 @@ namespace VelvizaGps.Tests
 			Assert.Equal(new[] { 1, 2, 12, 14 }, gsv.SatellitesInView.Select(s => s.Id));
 			var last = gsv.SatellitesInView[3];
 			Assert.Equal(new[] { 22, 228, 45 }, new[] { last.Elevation, last.Azimuth, last.SignalToNoiseRatio });
+
+			gsv.Parse("$GPGSV,2,2,08,15,40,083,46*48");
+			Assert.Equal(new[] { 15 }, gsv.SatellitesInView.Select(s => s.Id));
 		}
 
 		[Fact]

@@ -93,6 +93,7 @@ namespace Velviza.Gps.Strings
                 Mode2 = parser.GetMode2(splits[2]);
 
                 // Get satellites in use
+                _satellitesInUse.Clear();
                 for (int i = 0; i < 12; i++)
                 {
                     int vehicle = parser.GetInt(splits[3 + i]);
@@ -103,8 +104,6 @@ namespace Velviza.Gps.Strings
                             Id = vehicle,
                             Channel = i + 1,
                         };
-                        // The list is not cleared here, so each Parse call adds to what an earlier
-                        // call left.
                         _satellitesInUse.Add(sat);
                     }
                 }

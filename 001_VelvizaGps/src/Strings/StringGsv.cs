@@ -80,6 +80,7 @@ namespace Velviza.Gps.Strings
                 // fields give 3 satellites; 18 fields give 3, with the last two dropped.
                 int numberOfVehicles = (numberOfSplits - 4) / 4;
                 int sp = 4;
+                _satellitesInView.Clear();
                 for (int v = 1; v <= numberOfVehicles; v++)
                 {
                     // The index advances after each read, so the four reads take consecutive
@@ -96,8 +97,6 @@ namespace Velviza.Gps.Strings
                         Azimuth = azimuth,
                         SignalToNoiseRatio = snr,
                     };
-                    // Not cleared between calls, so repeated Parse calls on one instance
-                    // accumulate satellites.
                     _satellitesInView.Add(sat);
                 }
             }

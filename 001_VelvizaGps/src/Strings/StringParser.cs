@@ -12,8 +12,8 @@ namespace Velviza.Gps.Strings
         /// <summary>
         /// Takes "hhmmss" with an optional fraction, e.g. "123519.050" gives 12:35:19 and 50 ms.
         /// The date is today's local date. A first part that is not six characters gives 00:00:00.
-        /// Only FormatException is caught, so out-of-range hours or fraction values throw from the
-        /// DateTime constructor.
+        /// Only FormatException is caught, so out-of-range hours throw from the DateTime
+        /// constructor. The fraction is read to the millisecond, so "123519.25" gives 250 ms.
         /// </summary>
         public DateTime GetUtcTime(string timeString)
         {
@@ -41,7 +41,7 @@ namespace Velviza.Gps.Strings
             {
                 try
                 {
-                    ms = int.Parse(splits[1]);
+                    ms = int.Parse(splits[1].PadRight(3, '0').Substring(0, 3));
                 }
                 catch (FormatException)
                 {
