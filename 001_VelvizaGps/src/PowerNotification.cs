@@ -123,17 +123,17 @@ namespace Velviza.Gps
                             case 0:
                                 continue;
 
-                            case 0x10000:
+                            case (int)PowerState.On:
                                 if (OnResume != null)
                                 {
-                                    OnResume(this, new PowerNotificationEventArgs(0x10000));
+                                    OnResume(this, new PowerNotificationEventArgs((int)PowerState.On));
                                 }
                                 continue;
 
-                            case 0x200000:
+                            case (int)PowerState.Suspend:
                                 if (OnSuspend != null)
                                 {
-                                    OnSuspend(this, new PowerNotificationEventArgs(0x200000));
+                                    OnSuspend(this, new PowerNotificationEventArgs((int)PowerState.Suspend));
                                 }
                                 continue;
                         }

@@ -62,9 +62,8 @@ namespace Velviza.Gps
             // The zenith (elevation 90) plots at the centre and the horizon (elevation 0) at
             // radius 90 × multiplier. Elevation 45 with a multiplier of 1 gives 45 pixels.
             var adjustedRadius = (90 - Elevation) * radiusMultiplier;
-            // 0.017453… is π/180, converting degrees to radians. Azimuth 90 (east) gives the full
-            // radius to the right.
-            return (int)(adjustedRadius * Math.Sin(Azimuth * 0.017453292519943295));
+            // Azimuth 90 (east) gives the full radius to the right.
+            return (int)(adjustedRadius * Math.Sin(Azimuth.ToRadians()));
         }
 
         /// <summary>
@@ -75,7 +74,7 @@ namespace Velviza.Gps
         public int GetPlotYOffset(double radiusMultiplier)
         {
             var adjustedRadius = (90 - Elevation) * radiusMultiplier;
-            var offset = (int)(adjustedRadius * Math.Cos(Azimuth * 0.017453292519943295));
+            var offset = (int)(adjustedRadius * Math.Cos(Azimuth.ToRadians()));
             // Screen y grows downward, so the value is negated to put north (azimuth 0) above the
             // centre.
             offset = -offset;
