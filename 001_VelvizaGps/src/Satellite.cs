@@ -103,7 +103,7 @@ namespace Velviza.Gps
                     var y = centerPoint.Y - height / 2;
 
                     // Draw circle.
-                    var circleRectangle = new Rectangle(x, y, (int)labelSize.Width, (int)labelSize.Height);
+                    var circleRectangle = new Rectangle(x, y, width, height);
                     // SBAS colouring takes precedence over the in-use state.
                     var circleColor = Satellite.NotInUseColor;
                     if (IsWAAS || IsEGNOS)
@@ -156,7 +156,7 @@ namespace Velviza.Gps
                 // Draw label on top of the bar.
                 using (var snrFont = new Font(FontFamily.GenericSansSerif, 8f, FontStyle.Regular))
                 {
-                    var xCenter = (int)(signalRectangle.Width / 2);  // Center the snr label on the bar graph, don't worry about the bar, just the graph itself.
+                    var xCenter = signalRectangle.Width / 2;  // Center the snr label on the bar graph, don't worry about the bar, just the graph itself.
                     var yCenter = (barRectangle.Bottom - barRectangle.Top) / 2;
                     var satelliteSnrLabel = SignalToNoiseRatio.ToString("00");
                     var labelSize = graphics.MeasureString(satelliteSnrLabel, snrFont);

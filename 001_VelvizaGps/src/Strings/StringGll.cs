@@ -83,8 +83,7 @@ namespace Velviza.Gps.Strings
 
             // Read before RemoveChecksum, which strips "*hh" and trims trailing commas from the
             // text split below.
-            string checksum = parser.GetChecksum(gpsString);
-            Checksum = checksum;
+            Checksum = parser.GetChecksum(gpsString);
             gpsString = parser.RemoveChecksum(gpsString);
 
             string[] splits = gpsString.Split(',');
