@@ -40,7 +40,7 @@ namespace Velviza.Gps
             _centerPoint = GetCenterPoint(control);
             _radius = GetRadius(control);
             // Maps degrees to pixels. A radius of 90 px gives 1.0 per degree.
-            _radiusMultiplier = GetRadiusMultipler(_radius);
+            _radiusMultiplier = GetRadiusMultiplier(_radius);
         }
         
         public void DrawPlot(Graphics graphics)
@@ -134,7 +134,7 @@ namespace Velviza.Gps
             return (control.Width/2) - (BorderWidth*2) - Padding;
         }
 
-        private static double GetRadiusMultipler(int radius)
+        private static double GetRadiusMultiplier(int radius)
         {
             return radius/(double) MaxRadius;
         }

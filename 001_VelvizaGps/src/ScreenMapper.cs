@@ -85,11 +85,11 @@ namespace Velviza.Gps
         /// Sets the size of the viewable area (on the image presented by the CustomControl).
         /// </summary>
         /// <param name="viewableWidth">The new viewable width.</param>
-        /// <param name="viewabldHeight">The new viewable height.</param>
-        public void SetViewableAreaSize(int viewableWidth, int viewabldHeight)
+        /// <param name="viewableHeight">The new viewable height.</param>
+        public void SetViewableAreaSize(int viewableWidth, int viewableHeight)
         {
             _viewableWidth = viewableWidth;
-            _viewableHeight = viewabldHeight;
+            _viewableHeight = viewableHeight;
         }
         
         /// <summary>

@@ -33,7 +33,7 @@ namespace WinMobileGPSYieldMapper
         private string _installPath;
 
 		private string _currentRawString = "";
-		private string _currentLattitudeCoordinate = "";
+		private string _currentLatitudeCoordinate = "";
 		private string _currentLongitudeCoordinate = "";
 		private readonly GpsData _gpsDevice;
 		private ListBox listBoxRawTerminal;
@@ -80,7 +80,7 @@ namespace WinMobileGPSYieldMapper
 
         private void ChangeGpsCoordinates()
 		{
-            textBoxLatitude.Text = _currentLattitudeCoordinate;
+            textBoxLatitude.Text = _currentLatitudeCoordinate;
             textBoxLongitude.Text = _currentLongitudeCoordinate;
 		}
 
@@ -96,7 +96,7 @@ namespace WinMobileGPSYieldMapper
 	    {
 	        if (e.GpsCoordinate != null)
 	        {
-	            _currentLattitudeCoordinate = e.GpsCoordinate.LatitudeDecimal.ToString();
+	            _currentLatitudeCoordinate = e.GpsCoordinate.LatitudeDecimal.ToString();
 	            _currentLongitudeCoordinate = e.GpsCoordinate.LongitudeDecimal.ToString();
 	            Invoke(_onUpdateGpsCoordinates);
 	        }

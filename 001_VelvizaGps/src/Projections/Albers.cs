@@ -68,9 +68,9 @@ namespace Velviza.Gps.Projections
             return new GpsCoordinate(latitudeDegrees, longitudeDegrees);
         }
 
-        private static double CalculateN(double parallelOne, double parellelTwo)
+        private static double CalculateN(double parallelOne, double parallelTwo)
         {
-            return 0.5 * (Math.Sin(parallelOne) + Math.Sin(parellelTwo));
+            return 0.5 * (Math.Sin(parallelOne) + Math.Sin(parallelTwo));
         }
 
         private static double CalculateC(double parallelOne, double n)
