@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 run=run
 mkdir -p "$run" build
 cc -shared -fPIC -o build/libmodemlines.so stubs/gps-receiver/modemlines.c -ldl
-dotnet build -nologo -v q 002_WinMobileGPSYieldMapper/WinMobileGPSYieldMapper.csproj
+dotnet build -nologo -v q WinMobileGPSYieldMapper/WinMobileGPSYieldMapper.csproj
 [ -e "$run/registry" ] || stubs/registry/write-registry.sh "$run/registry" "$run/install"
 # The first start connects to the stand-in at COM3, 4800; Connect saves other settings here.
 [ -e "$run/install/GPSSettings.dat" ] || printf 'Y\n3\n4800\n' > "$run/install/GPSSettings.dat"
@@ -16,4 +16,4 @@ trap 'kill $receiver 2>/dev/null; wait $receiver 2>/dev/null' EXIT
 sleep 1
 cd "$run"
 MONO_IOMAP=all MONO_REGISTRY_PATH="$PWD/registry" LD_PRELOAD="$PWD/../build/libmodemlines.so" \
-	mono ../002_WinMobileGPSYieldMapper/bin/Debug/net48/WinMobileGPSYieldMapper.exe
+	mono ../WinMobileGPSYieldMapper/bin/Debug/net48/WinMobileGPSYieldMapper.exe

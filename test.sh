@@ -5,7 +5,7 @@ cd "$(dirname "$0")"
 mkdir -p build/test-run
 cc -shared -fPIC -o build/libmodemlines.so stubs/gps-receiver/modemlines.c -ldl
 cc -shared -fPIC -o build/libcoredll.so stubs/coredll/coredll.c -lpthread
-dotnet build -nologo -v q 001_VelvizaGps/example/Example.csproj
+dotnet build -nologo -v q VelvizaGps/example/Example.csproj
 dotnet build -nologo -v q tests/VelvizaGps.Tests/VelvizaGps.Tests.csproj
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
 rm -rf build/test-run/*
